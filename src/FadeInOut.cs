@@ -1,4 +1,3 @@
-using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework;
 using Harbor.Parts;
 
@@ -21,8 +20,6 @@ namespace Harbor
         {
             base.StartEffect(gameTime, sprite);
             color = sprite.Color;
-            // Blend is applied to the sprite's current color rather than an original one, so
-            // successive calls compound.
             color = Services.Helper.Blend(color, startPercent);
             sprite.Color = color;
         }

@@ -103,7 +103,7 @@ namespace Harbor
                 }
                 // This is equivalent to now - delta >= dDelta, so one fall step or spawn happens
                 // per interval of real time.
-                if (delta - gameTime.TotalRealTime.TotalMilliseconds <= -dDelta)
+                if (delta - gameTime.TotalGameTime.TotalMilliseconds <= -dDelta)
                 {
                     // Kreiranje novih blokova
                     if (currentBlock == null)
@@ -129,7 +129,7 @@ namespace Harbor
                     {
                         gameStep();
                     }
-                    delta = gameTime.TotalRealTime.TotalMilliseconds;
+                    delta = gameTime.TotalGameTime.TotalMilliseconds;
                 }
             }
         }

@@ -16,7 +16,7 @@ namespace Harbor.Parts
         public Color Color = Color.White;
 
         public Effect effect;
-        public SpriteBlendMode blending = SpriteBlendMode.AlphaBlend;
+        public BlendState blending = BlendState.NonPremultiplied;
 
         public float currentRotation = 0;
         public float rotationAmount = 0;
