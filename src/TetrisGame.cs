@@ -166,15 +166,17 @@ namespace Harbor
                     if (stuff == Columns)
                     {
                         brisano++;
-                        // Overwrites full row j by copying each row above it down by one. The loop
-                        // stops before row 0, so row 0 keeps its contents.
-                        for (int c = j - 1; c > 0; c--)
+                        // Overwrites full row j by copying each row above it down by one, then
+                        // empties row 0.
+                        for (int c = j - 1; c >= 0; c--)
                         {
                             for (int f = 0; f < Columns; f++)
                             {
                                 field[f, c + 1] = field[f, c];
                             }
                         }
+                        for (int f = 0; f < Columns; f++)
+                            field[f, 0] = 0;
                     }
                 }
 

@@ -186,17 +186,19 @@ namespace Harbor.Tests
                 for (int c = 1; c < TetrisGame.Columns; c++)
                     game.field[c, r] = 1;
             game.field[3, 15] = 1;
+            game.field[7, 0] = 1;
+            game.field[8, 1] = 1;
             Block block = Piece("####....");
             block.Rotate();
             Place(block, 0, 16);
             Frame(1000);
             Assert.Equal(score, game.bodovi);
-            // What stays of the upright piece in column 0, and the cell above it, move down one
-            // row for each row cleared.
+            // What stays of the upright piece in column 0, and the cells above it up to row 0,
+            // move down one row for each row cleared.
             string expected = "";
             for (int r = 16 + rows; r < TetrisGame.Rows; r++)
                 expected += "0," + r + " ";
-            Assert.Equal(expected + "3," + (15 + rows), Cells(1));
+            Assert.Equal(expected + "3," + (15 + rows) + " 7," + rows + " 8," + (1 + rows), Cells(1));
         }
 
         [Fact]
