@@ -241,11 +241,9 @@ namespace Harbor
                     }
                 }
             }
-            int valid;
             foreach (int value in net2d)
             {
-                valid = value;
-                if (valid == 3) return false;
+                if (value == 3) return false;
             }
             return true;
         }
