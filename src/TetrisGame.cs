@@ -155,15 +155,15 @@ namespace Harbor
                 // scanned again.
                 for (int j = 0; j < Rows; j++)
                 {
-                    int stuff = 0;
+                    int filledCells = 0;
                     for (int i = 0; i < Columns; i++)
                     {
                         if (field[i, j] == 2)
                             field[i, j] = 1;
                         if (field[i, j] == 1)
-                            stuff++;
+                            filledCells++;
                     }
-                    if (stuff == Columns)
+                    if (filledCells == Columns)
                     {
                         brisano++;
                         // Overwrites full row j by copying each row above it down by one, then
