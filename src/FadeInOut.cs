@@ -95,7 +95,7 @@ namespace Harbor
         public float startPercent = 0;
         public float endPercent = 1;
         public float currentPercent = 0;
-        private bool CfadeIn = true;
+        private bool fadingIn = true;
         public FadeInOut(float startPercent, float endPercent)
         {
             ID = "FadeInOut";
@@ -118,12 +118,12 @@ namespace Harbor
         }
         public override void Update(GameTime gameTime)
         {
-            if (CfadeIn)
+            if (fadingIn)
             {
                 fadeIn.Update(gameTime);
                 if (fadeIn.Done)
                 {
-                    CfadeIn = false;
+                    fadingIn = false;
                     // The finished half is replaced with a fresh instance so its percentage and
                     // Done flag are reset for the next cycle.
                     fadeIn = new FadeIn(startPercent, endPercent);
@@ -135,7 +135,7 @@ namespace Harbor
                 fadeOut.Update(gameTime);
                 if (fadeOut.Done)
                 {
-                    CfadeIn = true;
+                    fadingIn = true;
                     fadeOut = new FadeOut(startPercent, endPercent);
                     fadeIn.StartEffect(gameTime, sprite);
                 }
