@@ -43,8 +43,8 @@ namespace Harbor.Tests
         [Fact]
         public void GetFlagContentGivesTheFirstFlagWithThatTitleOrEmpty()
         {
-            sprite.Flags.Add(new Flag { FlagTitle = "team", toString = "red" });
-            sprite.Flags.Add(new Flag { FlagTitle = "team", toString = "blue" });
+            sprite.Flags.Add(new Flag { FlagTitle = "team", FlagContent = "red" });
+            sprite.Flags.Add(new Flag { FlagTitle = "team", FlagContent = "blue" });
             Assert.Equal("red", sprite.getFlagContent("team"));
             Assert.Equal("", sprite.getFlagContent("speed"));
         }

@@ -93,7 +93,7 @@ namespace Harbor.Parts
             foreach (Flag flag in Flags)
             {
                 if (flag.FlagTitle == title)
-                    return flag.toString;
+                    return flag.FlagContent;
             }
             return "";
         }
@@ -115,7 +115,7 @@ namespace Harbor.Parts
     public class Flag
     {
         public string FlagTitle = "";
-        public string toString = "";
+        public string FlagContent = "";
     }
     /// <summary>
     /// Base effect: Sprite.Update calls Update every frame and drops the effect once Done becomes
